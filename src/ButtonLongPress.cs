@@ -40,6 +40,11 @@ public class ButtonLongPress : MonoBehaviour, IPointerDownHandler, IPointerUpHan
 
 	public void OnPointerUp(PointerEventData eventData){
 		CancelInvoke("OnLongPress");
+		if (held) {
+			this.held = false;
+			this.icon.fillAmount = 1;
+			onClick.Invoke();
+		}
 	}
 		
 

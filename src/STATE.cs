@@ -1,0 +1,5 @@
+public enum STATE {
+	ACTIONS,
+	ITEMS,
+	INVALID
+}
