@@ -132,7 +132,7 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public float pitch { get; set; } = 1;
-        public void PlayOneShot(AudioClip clip) => Console.WriteLine($"Sound: {clip.name} (pitch {pitch:0.00})");
+        public void PlayOneShot(AudioClip clip) => Console.WriteLine(FormattableString.Invariant($"Sound: {clip.name} (pitch {pitch:0.00})"));
     }
 
     public class Material : Object { }
