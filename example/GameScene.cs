@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public static class GameScene
 {
     // a painting's texture; the painting is centred on an 800 × 600 screen
-    public const int Width = 80, Height = 60;
+    const int Width = 80, Height = 60;
     static readonly Vector3 Centre = new Vector3(400, 300);
 
     // Unity's serializer sets private [SerializeField] fields too
