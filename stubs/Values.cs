@@ -49,7 +49,7 @@ namespace UnityEngine
         public static Color black => new Color(0, 0, 0);
         public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
         public static implicit operator Color32(Color c) => new Color32(Byte(c.r), Byte(c.g), Byte(c.b), Byte(c.a));
-        private static byte Byte(float f) => (byte)MathF.Round(Math.Clamp(f, 0, 1) * 255);
+        private static byte Byte(float f) => (byte)MathF.Round(Mathf.Clamp01(f) * 255);
     }
 
     public struct Color32
