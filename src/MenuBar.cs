@@ -57,9 +57,13 @@ public class MenuBar : MonoBehaviour {
 				consumablesButton.SetActive (false);
 				foodButton.SetActive (false);
 				candyButton.SetActive (false);
+				alarmButton.SetActive (true);
 				
 			} else {
 				alarmButton.SetActive (false);
+				foodButton.SetActive (true);
+				candyButton.SetActive (true);
+				consumablesButton.SetActive (true);
 
 			}
 

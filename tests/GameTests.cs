@@ -165,8 +165,10 @@ public class GameTests
         bar.Refresh();
         Assert.EndsWith("Cat, MenuBar, ItemsSub, ItemsContent, Actions", Run("wait 0.0625"));
         Assert.EndsWith("MenuBar, ActionsSub, Food, Candy, Consumables, Sell, Sleep, Actions", Run("press Actions"));
-        Assert.EndsWith("MenuBar, ActionsSub, Sell, Sleep, Actions", Run("press Sleep"));
+        Assert.EndsWith("MenuBar, ActionsSub, Alarm, Sell, Sleep, Actions", Run("press Sleep"));
         Assert.Equal(CAT_STATE.SLEEP, bar.rabbitModel.State);
+        bar.rabbitModel.SetState(CAT_STATE.AWAKE, 0);
+        Assert.EndsWith("MenuBar, ActionsSub, Food, Candy, Consumables, Sell, Sleep, Actions", Run("press Actions"));
     }
 
     [Fact]
