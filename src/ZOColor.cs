@@ -17,10 +17,10 @@ public class ZOColor{
 		get{ return new ZOColor(1, 1, 1); }
 	}
 
-	public static readonly float DEFAUTL_SAT = 0.33f;
-	public static readonly float DEFAUTL_BLACK = 0.2f;
-	public static float precisionBlack = DEFAUTL_BLACK;
-	public static float precisionSaturation = DEFAUTL_SAT;
+	public static readonly float DEFAULT_SAT = 0.33f;
+	public static readonly float DEFAULT_BLACK = 0.2f;
+	public static float precisionBlack = DEFAULT_BLACK;
+	public static float precisionSaturation = DEFAULT_SAT;
 	public static bool detectColors = true;
 
 	private bool hsv;
