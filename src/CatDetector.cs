@@ -65,7 +65,7 @@ public class CatDetector : MonoBehaviour
                 }
 
                 Debug.Log("Yippie ! Pixel opaque sur " + go.GetComponent<Image>().name);
-                GameObject Starss = Instantiate(Stars, Input.mousePosition, new Quaternion(0, 0, 0, 0));
+                Instantiate(Stars, Input.mousePosition, new Quaternion(0, 0, 0, 0));
                 Tableau.OnBoutonClick(go);
                 objectToActivate.Remove(go);
                 break;

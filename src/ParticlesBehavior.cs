@@ -9,7 +9,7 @@ public class ParticlesBehavior : MonoBehaviour
     public void OnBtnClicked()
     {
         Quaternion rot = Quaternion.Euler(-180, 0, 0);
-        GameObject particules = Instantiate(Particles, transform.position, rot, transform);
+        Instantiate(Particles, transform.position, rot, transform);
     }
     
 }

@@ -640,14 +640,12 @@ public class ZOColor{
 	}
 	public static string ColorToHex(Color32 color)
 	{
-		string hex = "#" + color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-		return hex;
+		return "#" + color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
 	}
 
 	public static string ColorToHex(Color color)
 	{
-		string hex = "#" + ((byte)(255*color.r)).ToString("X2") + ((byte)(255*color.g)).ToString("X2") + ((byte)(255*color.b)).ToString("X2");
-		return hex;
+		return "#" + ((byte)(255*color.r)).ToString("X2") + ((byte)(255*color.g)).ToString("X2") + ((byte)(255*color.b)).ToString("X2");
 	}
 
 	public static Color HexToColor(string hex)
